@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public class CL_Options : MonoBehaviour
+{
+	static public bool iAmActive = false;
+}

@@ -79,7 +79,7 @@ using Holoville.HOTween;
 			else
 				iAmSleeping = true;
 		}
-		else if (this.gameObject.name == "Brick_Base")
+		else if (this.gameObject.name == "Brick_Base" || this.gameObject.name == "Brick_Eternal")
 			iAmSleeping = true;
 		
 		if (this.gameObject.rigidbody) velocityMagnitude = this.gameObject.rigidbody.velocity.magnitude;

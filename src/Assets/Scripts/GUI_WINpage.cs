@@ -47,7 +47,7 @@ public class GUI_WINpage : MonoBehaviour
 	{
 		
 		
-		if (MainController.currentLevel == 19 && gameObject.name == "Win_Panel") {
+		if (MainController.currentLevel == MainController.numberOfLevels - 1 && gameObject.name == "Win_Panel") {
 			float z = -0.5f;
 			Vector3 v = ContinueButton.transform.localPosition;
 			v.z = z;

@@ -956,6 +956,16 @@ public class MainController : MonoBehaviour{
 			else if(size == 5) brick.renderer.material = materialFixed5x;
 			else if(size == 6) brick.renderer.material = materialFixed6x;
 			
+		}else if(type == "twin"){
+			brick.name = GameObject.Find("Brick_Twin1") ? "Brick_Twin2" : "Brick_Twin1";
+			// Struct BrickUserInteraction -> Brick Type
+			((BrickUserInteraction)brick.GetComponent(typeof(BrickUserInteraction))).brickType = "twin";
+			
+		}else if(type == "slippery"){
+			brick.name = "Brick_Slippery";
+			// Struct BrickUserInteraction -> Brick Type
+			((BrickUserInteraction)brick.GetComponent(typeof(BrickUserInteraction))).brickType = "slippery";
+			
 		}else if(type == "dj"){
 			brick.renderer.material = materialDJ;
 			brick.name = "Brick_DJ";

@@ -46,6 +46,9 @@ public class GUI_Script : MonoBehaviour {
 			MainController.levelNumber++;
 			gameObject.transform.parent.gameObject.SetActive(false);
 		}
+		if (gameObject == mainControllerComp.wellcomeButton) {
+			gameObject.transform.parent.gameObject.SetActive(false);
+		}
 		
 
 		if (gameObject.name == "HelpDrag") {

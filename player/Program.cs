@@ -161,6 +161,8 @@ static class Program
 				+ (g.renderer.material.mainTexture ? " texture=" + g.renderer.material.mainTexture.name : "");
 		if (g.audio)
 			line += " audio=" + (g.audio.clip ? g.audio.clip.name : "none") + (g.audio.isPlaying ? " playing" : "") + (g.audio.mute ? " muted" : "");
+		if (g.GetComponent<Animator>() && g.GetComponent<Animator>().state != null)
+			line += " animator=" + g.GetComponent<Animator>().state;
 		if (g.animation)
 			line += " animation=" + (g.animation.isPlaying ? "playing" : "stopped");
 		Console.WriteLine(line);

@@ -52,7 +52,7 @@ namespace Holoville.HOTween
 	}
 
 	// The hidden behaviour that drives every tween once a frame
-	public class Tweens : MonoBehaviour
+	class Tweens : MonoBehaviour
 	{
 		List<Tween> running = new List<Tween>();
 

@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static int frame;
 		internal static string sceneToLoad;
 
-		public static IEnumerable<GameObject> Active()
+		internal static IEnumerable<GameObject> Active()
 		{
 			return roots.ToArray().SelectMany(Active);
 		}

@@ -196,7 +196,7 @@ namespace UnityEngine
 
 		public Component AddComponent(string type)
 		{
-			return AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == type)).First(t => t != null));
+			return AddComponent(typeof(Component).Assembly.GetType("UnityEngine." + type));
 		}
 
 		public T AddComponent<T>() where T : Component

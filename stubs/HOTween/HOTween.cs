@@ -77,6 +77,7 @@ namespace Holoville.HOTween
 		PropertyInfo property;
 		FieldInfo field;
 		object start, end;
+		bool euler;
 
 		public Tween(object target, float duration, TweenParms parms)
 		{
@@ -86,7 +87,8 @@ namespace Holoville.HOTween
 			property = target.GetType().GetProperty(parms.property);
 			field = target.GetType().GetField(parms.property);
 			start = property != null ? property.GetValue(target) : field.GetValue(target);
-			if (start is Quaternion)
+			euler = start is Quaternion;
+			if (euler)
 				start = ((Quaternion)start).eulerAngles;
 			end = parms.isRelative ? Add(start, parms.endValue) : parms.endValue;
 		}
@@ -108,7 +110,7 @@ namespace Holoville.HOTween
 			object value = start is Vector3 ? Vector3.Lerp((Vector3)start, (Vector3)end, t)
 				: start is Color ? Color.Lerp((Color)start, (Color)end, t)
 				: (object)(Convert.ToSingle(start) + (Convert.ToSingle(end) - Convert.ToSingle(start)) * t);
-			if (value is Vector3 && (property != null ? property.PropertyType : field.FieldType) == typeof(Quaternion))
+			if (euler)
 				value = Quaternion.Euler(((Vector3)value).x, ((Vector3)value).y, ((Vector3)value).z);
 			if (property != null)
 				property.SetValue(target, value);

@@ -51,7 +51,7 @@ static class Program
 		switch (words[0])
 		{
 			case "click":
-				if (a = Find(rest))
+				if ((a = Find(rest)) && (!a.collider || a.collider.enabled))
 				{
 					a.SendMessage("OnMouseDown");
 					Engine.Frame();

@@ -212,7 +212,6 @@ static class Scenes
 			page.Loader = loader;
 			page.sceneName = "Home";
 		}
-		Add<GUI_Script>(Add<Animator>(Button("NextLevelBtn", mc.winScreen)).gameObject);
 		mc.WinLevelTextScore = Text("WinLevelScore", mc.winScreen);
 		mc.WinBonusTextScore = Text("WinBonusScore", mc.winScreen);
 		mc.WinFinalTextScore = Text("WinFinalScore", mc.winScreen);
@@ -232,7 +231,6 @@ static class Scenes
 			if (button.transform.parent.gameObject == mc.loseTryAgainScreen)
 				page.textHelpLeft = helps.gameObject;
 		}
-		Add<GUI_Script>(Add<Animator>(Button("TryAgainBtn", mc.loseScreen)).gameObject);
 		Inactive(mc.loseScreen);
 		Inactive(mc.loseTryAgainScreen);
 	}

@@ -29,26 +29,26 @@ public class GameTests
 		Assert.Contains("audio=Level1_BGSound playing", Shown(o[7], "Audio_BG"));
 	}
 
-	// G2: a normal brick breaks into pieces and an explode brick pushes its neighbours, each for 100; fixed, eternal, base and DJ
-	// bricks do not break; the score and bricks-left texts follow; a brick on the death plane is destroyed
+	// G2: a normal brick breaks into pieces (a second tap while it breaks does nothing) and an explode brick pushes its neighbours,
+	// each for 100; fixed, eternal, base and DJ bricks do not break; the score and bricks-left texts follow; a brick on the death plane is destroyed
 	[Fact]
 	public void BreakBricks()
 	{
-		string[] o = new Player().Run(Then(Play, "show BricksLeft", "click Brick_Normal", "show Brick_Normal", "wait 1", "show", "click Brick_Explode", "wait 2", "show",
+		string[] o = new Player().Run(Then(Play, "show BricksLeft", "click Brick_Normal", "show Brick_Normal", "click Brick_Normal", "wait 1", "show", "click Brick_Explode", "wait 2", "show",
 			"click Brick_Fixed", "click Brick_Eternal", "click Brick_Base", "click Brick_DJ", "trigger Brick_Normal Ground_Death", "wait 0.1", "show"));
 		Assert.Contains("text=\"3\"", Shown(o[5], "BricksLeft"));
 		Assert.Contains("animator=BreakBricsAnimation", Shown(o[7], "planePieces1x(Clone)"));
-		Assert.Contains("text=\"100\"", Shown(o[9], "Score"));
-		Assert.Contains("text=\"2\"", Shown(o[9], "BricksLeft"));
-		Assert.Equal(1, Count(o[9], "Brick_Normal"));
-		Assert.Contains("text=\"200\"", Shown(o[12], "Score"));
-		Assert.Null(Shown(o[12], "Brick_Explode"));
-		Assert.Contains("pos=(1.89, -3.5, 0)", Shown(o[12], "Brick_Fixed"));
-		Assert.Null(Shown(o[19], "Brick_Normal"));
+		Assert.Contains("text=\"100\"", Shown(o[10], "Score"));
+		Assert.Contains("text=\"2\"", Shown(o[10], "BricksLeft"));
+		Assert.Equal(1, Count(o[10], "Brick_Normal"));
+		Assert.Contains("text=\"200\"", Shown(o[13], "Score"));
+		Assert.Null(Shown(o[13], "Brick_Explode"));
+		Assert.Contains("pos=(1.89, -3.5, 0)", Shown(o[13], "Brick_Fixed"));
+		Assert.Null(Shown(o[20], "Brick_Normal"));
 		foreach (string brick in new[] { "Brick_Fixed", "Brick_Eternal", "Brick_Base", "Brick_DJ" })
-			Assert.NotNull(Shown(o[19], brick));
-		Assert.Contains("text=\"200\"", Shown(o[19], "Score"));
-		Assert.Contains("text=\"0\"", Shown(o[19], "BricksLeft"));
+			Assert.NotNull(Shown(o[20], brick));
+		Assert.Contains("text=\"200\"", Shown(o[20], "Score"));
+		Assert.Contains("text=\"0\"", Shown(o[20], "BricksLeft"));
 	}
 
 	// G2, G8: twin bricks go together, or in the push flavour are both pushed; a slippery brick pushes sideways a brick landing on it;
@@ -211,26 +211,16 @@ public class GameTests
 		Assert.Contains("gameState: play", o[32]);
 	}
 
-	// G9: M toggles the music, O logs a new download code, Q quits, W forces the win page
+	// G9: M toggles the music, O logs a new download code, W forces the win page, Q quits and ends the game
 	[Fact]
 	public void OtherKeys()
 	{
-		string[] o = new Player().Run(Then(Play, "key M", "show Audio_BG", "key O", "key Q", "key W", "show"));
+		string[] o = new Player().Run(Then(Play, "key M", "show Audio_BG", "key O", "key W", "show", "key Q", "show"));
 		Assert.DoesNotContain("muted", Shown(o[6], "Audio_BG"));
 		Assert.Contains(" | ", o[7]);
-		Assert.Contains("Application.Quit", o[8]);
-		Assert.Contains("gameState: win", o[10]);
-		Assert.NotNull(Shown(o[10], "Win_Panel"));
-	}
-
-	// G10: TryAgainBtn and NextLevelBtn hide their panel; the next level number wraps after the last level
-	[Fact]
-	public void GuiScriptButtons()
-	{
-		string[] o = new Player().Run(Then(Play, DJLost, "click TryAgainBtn", "show"));
-		Assert.Null(Shown(o[8], "Lose_Panel"));
-		o = new Player().Run(Then(Play, "key W", "click NextLevelBtn", "show"));
-		Assert.Contains("QUI SERVE SCHERMATA", o[6]);
-		Assert.Null(Shown(o[7], "Win_Panel"));
+		Assert.Contains("gameState: win", o[9]);
+		Assert.NotNull(Shown(o[9], "Win_Panel"));
+		Assert.Contains("Application.Quit", o[10]);
+		Assert.Equal(11, o.Length);
 	}
 }

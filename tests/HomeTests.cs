@@ -69,12 +69,13 @@ public class HomeTests
 		Assert.Contains("OpenURL http://www.band.example/", o[4]);
 	}
 
-	// H5: Esc with no page open quits; with a page open it does not
+	// H5: Esc with a page open does not quit; with no page open it quits and ends the game
 	[Fact]
 	public void EscapeQuitsOnlyWithNoPageOpen()
 	{
-		string[] o = new Player().Run("key Escape", "click B_Options", "key Escape");
-		Assert.Contains("Application.Quit", o[1]);
-		Assert.DoesNotContain("Application.Quit", o[3]);
+		string[] o = new Player().Run("click B_Options", "key Escape", "click W_OPTIONS/B_Back", "key Escape", "show");
+		Assert.DoesNotContain("Application.Quit", o[2]);
+		Assert.Contains("Application.Quit", o[4]);
+		Assert.Equal(5, o.Length);
 	}
 }

@@ -280,6 +280,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Console.WriteLine("Application.Quit");
+			Environment.Exit(0);
 		}
 	}
 

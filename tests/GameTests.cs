@@ -73,7 +73,7 @@ public class GameTests
 	}
 
 	// G3: with no breakable brick left and the DJ on the console the win sequence plays and the win page shows the scores;
-	// the first pass stores the score and unlocks the next level
+	// the first pass stores the score, unlocks the next level and counts one played game
 	[Fact]
 	public void Win()
 	{
@@ -88,6 +88,7 @@ public class GameTests
 		Assert.Null(Shown(o[14], "NewRecord"));
 		Assert.Contains("Bootzilla-Score-Level0 = 300", o[15]);
 		Assert.Contains("Bootzilla-lastLevelPassed = 1", o[15]);
+		Assert.Contains("Bootzilla-playedGame = 1", o[15].Split('\n'));
 	}
 
 	// G3: a replay stores its score and shows the new-record icon only when the score is better

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 using Holoville.HOTween;
 
 
@@ -125,7 +126,7 @@ using Holoville.HOTween;
 					Destroy(this.gameObject.rigidbody);		
 					this.gameObject.collider.enabled = false;
 					
-					foreach (Transform PlanesPieces in transform)
+					foreach (Transform PlanesPieces in transform.Cast<Transform>().ToArray())
 					{
 						if (PlanesPieces.gameObject.tag == "PlanePiece")
 						{

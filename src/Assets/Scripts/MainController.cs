@@ -374,6 +374,8 @@ public class MainController : MonoBehaviour{
 				}
 				
 				FreezeBricks();
+				PlayerPrefs.SetInt("Bootzilla-playedGame", PlayerPrefs.GetInt ("Bootzilla-playedGame") + 1);
+				PlayerPrefs.Save();
 				gameState = "win";
 			}
 			
@@ -411,9 +413,6 @@ public class MainController : MonoBehaviour{
 		}else if(gameState == "winIntro"){
 			
 		}else if(gameState == "win"){
-
-			PlayerPrefs.SetInt("Bootzilla-playedGame", PlayerPrefs.GetInt ("Bootzilla-playedGame") + 1);
-			PlayerPrefs.Save();
 
 			if(GoToNextLevel == true) gameState = "initGame";
 			
@@ -590,6 +589,8 @@ public class MainController : MonoBehaviour{
 		
 		Consolle.GetComponent<BrickUserInteraction>().HideFireFX();
 
+		PlayerPrefs.SetInt("Bootzilla-playedGame", PlayerPrefs.GetInt ("Bootzilla-playedGame") + 1);
+		PlayerPrefs.Save();
 		gameState = "win";
 
 		if(DJAsteroids.activeSelf == true) DJAsteroids.SetActive(false);

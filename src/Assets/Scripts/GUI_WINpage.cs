@@ -20,11 +20,6 @@ public class GUI_WINpage : MonoBehaviour
 	private Vector3 ButtonLocalScale;
 
 	public GameObject AudioBG;
-	
-	public GUI_WINpage ()
-	{
-		
-	}
 
 	public virtual IEnumerator loaderAnimation ()
 	{
@@ -137,10 +132,5 @@ public class GUI_WINpage : MonoBehaviour
 	{
 		TimeSpan span = d - new DateTime (1970, 1, 1, 0, 0, 0, 0).ToLocalTime ();
 		return span.TotalSeconds;
-	}
-
-	public virtual void Main ()
-	{
-		
 	}
 }

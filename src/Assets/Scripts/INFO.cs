@@ -6,11 +6,6 @@ using System;
 public class INFO : MonoBehaviour
 {
 
-	public INFO ()
-	{
-		
-	}
-
 	public virtual void Start ()
 	{
 		
@@ -28,10 +23,5 @@ public class INFO : MonoBehaviour
 			Application.OpenURL ("http://www.studio.example/");
 		if (gameObject.name == "djs_link")
 			Application.OpenURL ("http://www.band.example/");
-	}
-
-	public virtual void Main ()
-	{
-		
 	}
 }

@@ -36,21 +36,12 @@ public class LevelDataController : MonoBehaviour
 	public Material materialEternal5x;
 	public Material materialEternal6x;
 
-	public LevelDataController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		
 	}
 
 	public virtual void Update ()
-	{
-		
-	}
-
-	public virtual void Main ()
 	{
 		
 	}

@@ -1174,7 +1174,4 @@ public class MainController : MonoBehaviour{
 		
 		
 	}
-
-	public void Main(){
-	}
 }

@@ -167,6 +167,4 @@ public class GUI_OPTIONSpage : MonoBehaviour
 			CL_Options.iAmActive = false;
 	}
 	
-	public virtual void Main() {}
-	
 }

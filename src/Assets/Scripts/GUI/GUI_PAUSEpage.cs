@@ -99,6 +99,4 @@ public class GUI_PAUSEpage : MonoBehaviour
 		MainController.inPause = false;
 		iAmActive = false;
 	}
-	
-	public virtual void Main() {}
 }

@@ -42,12 +42,11 @@ public class GUI_LOSEpage : MonoBehaviour
 	public GameObject textHelpLeft;
 	public void Update () 
 	{
-		bool getTrue = true;
 		if(textHelpLeft && PlayerPrefs.GetInt("Bootzilla-helpLeft") > 2)
 			textHelpLeft.GetComponent<TextMesh>().text = (PlayerPrefs.GetInt("Bootzilla-helpLeft")-1)+" helps left!";
 		else if(textHelpLeft)
 		textHelpLeft.GetComponent<TextMesh>().text = "Last help from Mars!";
-		if(Input.GetKeyUp(KeyCode.Escape) && iAmActive == getTrue)
+		if(Input.GetKeyUp(KeyCode.Escape) && iAmActive == true)
 		{
 			StartCoroutine(loaderAnimation());
 			MainController.loseScreenOpen = false;

@@ -239,9 +239,7 @@ public class StopCAM : MonoBehaviour
 
     public virtual bool OnMouseDown()
     {
-        var playing = true;
-        var result = false;
-        if (myCheck == playing)
+        if (myCheck)
         {
             camAnim.animation.Stop();
             myCheck = false;
@@ -256,7 +254,7 @@ public class StopCAM : MonoBehaviour
                 return myCheck;
             }
         }
-        return result;
+        return false;
     }
     
     
@@ -274,8 +272,7 @@ public class VisibleBG : MonoBehaviour
 
     public virtual bool OnMouseDown()
     {
-        var visible = true;
-        if (myCheck == visible)
+        if (myCheck)
         {
             BG.SetActive(false);
             myCheck = false;

@@ -42,7 +42,7 @@ using Holoville.HOTween;
 		deathPlaneCollider = GameObject.Find("Ground_Death").collider;
 		
 		mainControllerComp = GameObject.Find("MainController").GetComponent("MainController") as MainController;
-		fx = (AudioFxController)GameObject.Find("Audio_FX").GetComponent(typeof(AudioFxController)) as AudioFxController;
+		fx = (AudioFxController)GameObject.Find("Audio_FX").GetComponent(typeof(AudioFxController));
 		
 		
 		this.HideFireFX();	
@@ -51,9 +51,8 @@ using Holoville.HOTween;
 			BreakScorePanel.renderer.enabled = true;
 			BreakScorePanel.renderer.material.mainTexture = NormalExplosion;
 			
-			float alphaStep = 0.5f;
 			Color tempColor = BreakScorePanel.renderer.material.color;
-			tempColor.a = alphaStep;
+			tempColor.a = 0.5f;
 			BreakScorePanel.renderer.material.color = tempColor;
 		}
 		else if (this.gameObject.name == "Brick_Explode") {
@@ -217,16 +216,14 @@ using Holoville.HOTween;
 			}				
 			//scale
 			if (Input.GetKeyDown(KeyCode.KeypadPlus) || Input.GetKeyDown(KeyCode.Plus)) {				
-				float tempScale = this.gameObject.transform.localScale.x + scaleStep;
 				Vector3 tempScaleVec = this.gameObject.transform.localScale;
-					tempScaleVec.x = tempScale;					
+					tempScaleVec.x += scaleStep;					
 					this.gameObject.transform.localScale = tempScaleVec;
 			}			
 			if (Input.GetKeyDown(KeyCode.Minus) || Input.GetKeyDown(KeyCode.KeypadMinus)) {
 				if (this.gameObject.transform.localScale.x > scaleStep) {		
-					float tempScale1 = this.gameObject.transform.localScale.x - scaleStep;
 					Vector3 tempScaleVec1 = this.gameObject.transform.localScale;
-						tempScaleVec1.x = tempScale1;					
+						tempScaleVec1.x -= scaleStep;					
 						this.gameObject.transform.localScale = tempScaleVec1;
 				}
 			}

@@ -43,9 +43,8 @@ public class GUI_WINpage : MonoBehaviour
 		
 		
 		if (MainController.currentLevel == MainController.numberOfLevels - 1 && gameObject.name == "Win_Panel") {
-			float z = -0.5f;
 			Vector3 v = ContinueButton.transform.localPosition;
-			v.z = z;
+			v.z = -0.5f;
 			ContinueButton.transform.localPosition = v;
 			NextlevelButton.SetActive (false);
 		}
@@ -62,8 +61,7 @@ public class GUI_WINpage : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		bool _true = true;
-		if (Input.GetKeyUp (KeyCode.Escape) && iAmActive == _true) {
+		if (Input.GetKeyUp (KeyCode.Escape) && iAmActive == true) {
 			StartCoroutine (loaderAnimation ());
 			GameObject.Find ("Win_Panel").SetActive (false);
 			iAmActive = false;

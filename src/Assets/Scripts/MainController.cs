@@ -713,51 +713,51 @@ public class MainController : MonoBehaviour{
 		currentLevel = levelNumber - 1;
 
 		// Get Data from current Level
-		LevelDataController levelData = levels[currentLevel] as LevelDataController;
+		LevelDataController levelData = levels[currentLevel];
 		
 		// Assign Material Properties loaded from level levelData
-		if (levelData.materialExplode) materialExplode = levelData.materialExplode as Material;
+		if (levelData.materialExplode) materialExplode = levelData.materialExplode;
 		
-		if (levelData.materialFixed) materialFixed = levelData.materialFixed as Material;
-		if (levelData.materialFixed2x) materialFixed2x = levelData.materialFixed2x as Material;
-		if (levelData.materialFixed3x) materialFixed3x = levelData.materialFixed3x as Material;
-		if (levelData.materialFixed4x) materialFixed4x = levelData.materialFixed4x as Material;
-		if (levelData.materialFixed5x) materialFixed5x = levelData.materialFixed5x as Material;
-		if (levelData.materialFixed6x) materialFixed6x = levelData.materialFixed6x as Material;
+		if (levelData.materialFixed) materialFixed = levelData.materialFixed;
+		if (levelData.materialFixed2x) materialFixed2x = levelData.materialFixed2x;
+		if (levelData.materialFixed3x) materialFixed3x = levelData.materialFixed3x;
+		if (levelData.materialFixed4x) materialFixed4x = levelData.materialFixed4x;
+		if (levelData.materialFixed5x) materialFixed5x = levelData.materialFixed5x;
+		if (levelData.materialFixed6x) materialFixed6x = levelData.materialFixed6x;
 		
-		if (levelData.materialDJ) materialDJ = levelData.materialDJ as Material;
+		if (levelData.materialDJ) materialDJ = levelData.materialDJ;
 		
-		if (levelData.materialBase) materialBase = levelData.materialBase as Material;
+		if (levelData.materialBase) materialBase = levelData.materialBase;
 		
-		if (levelData.materialEternal) materialEternal = levelData.materialEternal as Material;
-		if (levelData.materialEternal2x) materialEternal2x = levelData.materialEternal2x as Material;
-		if (levelData.materialEternal3x) materialEternal3x = levelData.materialEternal3x as Material;
-		if (levelData.materialEternal4x) materialEternal4x = levelData.materialEternal4x as Material;
-		if (levelData.materialEternal5x) materialEternal5x = levelData.materialEternal5x as Material;
-		if (levelData.materialEternal6x) materialEternal6x = levelData.materialEternal6x as Material;
+		if (levelData.materialEternal) materialEternal = levelData.materialEternal;
+		if (levelData.materialEternal2x) materialEternal2x = levelData.materialEternal2x;
+		if (levelData.materialEternal3x) materialEternal3x = levelData.materialEternal3x;
+		if (levelData.materialEternal4x) materialEternal4x = levelData.materialEternal4x;
+		if (levelData.materialEternal5x) materialEternal5x = levelData.materialEternal5x;
+		if (levelData.materialEternal6x) materialEternal6x = levelData.materialEternal6x;
 		
-		if (levelData.materialNormal) materialNormal = levelData.materialNormal as Material;
-		if (levelData.materialNormal2x) materialNormal2x = levelData.materialNormal2x as Material;
-		if (levelData.materialNormal3x) materialNormal3x = levelData.materialNormal3x as Material;
-		if (levelData.materialNormal4x) materialNormal4x = levelData.materialNormal4x as Material;
-		if (levelData.materialNormal5x) materialNormal5x = levelData.materialNormal5x as Material;
-		if (levelData.materialNormal6x) materialNormal6x = levelData.materialNormal6x as Material;
+		if (levelData.materialNormal) materialNormal = levelData.materialNormal;
+		if (levelData.materialNormal2x) materialNormal2x = levelData.materialNormal2x;
+		if (levelData.materialNormal3x) materialNormal3x = levelData.materialNormal3x;
+		if (levelData.materialNormal4x) materialNormal4x = levelData.materialNormal4x;
+		if (levelData.materialNormal5x) materialNormal5x = levelData.materialNormal5x;
+		if (levelData.materialNormal6x) materialNormal6x = levelData.materialNormal6x;
 		
 		// Background
 		GameObject MainBackground = GameObject.Find("Background_Quad_max");
-		if (levelData.backgroundImage) MainBackground.renderer.material = levelData.backgroundImage as Material;
+		if (levelData.backgroundImage) MainBackground.renderer.material = levelData.backgroundImage;
 
 		// Wellcome Screen
-		if(levelData.wellcomeBackground) wellcomeScreen.renderer.material = levelData.wellcomeBackground as Material;
-		if(levelData.wellcomeSound) wellcomeScreen.audio.clip = levelData.wellcomeSound as AudioClip;
-		if(levelData.wellcomeButton) wellcomeButton.renderer.material = levelData.wellcomeButton as Material;
-		if(levelData.wellcomeTitle) wellcomeTitle.renderer.material = levelData.wellcomeTitle as Material;
+		if(levelData.wellcomeBackground) wellcomeScreen.renderer.material = levelData.wellcomeBackground;
+		if(levelData.wellcomeSound) wellcomeScreen.audio.clip = levelData.wellcomeSound;
+		if(levelData.wellcomeButton) wellcomeButton.renderer.material = levelData.wellcomeButton;
+		if(levelData.wellcomeTitle) wellcomeTitle.renderer.material = levelData.wellcomeTitle;
 		
 		// Play background music // Skip audio if we wanna try again
-		if (levelData.BGSound && !tryAgain) AudioBG.audio.clip = levelData.BGSound as AudioClip;
+		if (levelData.BGSound && !tryAgain) AudioBG.audio.clip = levelData.BGSound;
 		
 		// Victory
-		if (levelData.VictoryAudio) winScreenAudio.clip = levelData.VictoryAudio as AudioClip;
+		if (levelData.VictoryAudio) winScreenAudio.clip = levelData.VictoryAudio;
 		
 		Debug.Log("LOADED LEVEL " + currentLevel);
 		
@@ -790,7 +790,7 @@ public class MainController : MonoBehaviour{
 		// Set up bricks retrieved from external file
 		Brick[] bricks = data.ToArray();
 		foreach (Brick b in bricks) {
-			AddBrick(b.Type, (int)b.Length, b.PositionX, b.PositionY, (float)b.RotateZ);
+			AddBrick(b.Type, (int)b.Length, b.PositionX, b.PositionY, b.RotateZ);
 		}
 	}
 	
@@ -1140,7 +1140,7 @@ public class MainController : MonoBehaviour{
 		string sleepingString = string.Empty;
 		
 		foreach(GameObject b in GameObject.FindGameObjectsWithTag("Brick")){
-			if(b.rigidbody.IsSleeping()) sleepingString += (b.name.ToString() + ", ");
+			if(b.rigidbody.IsSleeping()) sleepingString += (b.name + ", ");
 		}
 		
 		if(sleepingString != string.Empty) Debug.Log("Bricks Sleeping: " + sleepingString);

@@ -136,23 +136,20 @@ public class GUI_OPTIONSpage : MonoBehaviour
 	}
 	
 	public virtual void Update () {
-		const bool iAmActiveVar = true;
-		if (Input.GetKeyUp(KeyCode.Escape) && iAmActive == iAmActiveVar){
+		if (Input.GetKeyUp(KeyCode.Escape) && iAmActive == true){
 			CloseOptionsWindow();
 		}
 	}
 	
 	public virtual void ChangeMusicTex(bool b){
-		const bool checkBool = true;
-		if(b == checkBool)
+		if(b == true)
 			gameObject.renderer.material.mainTexture = MusicON;
 		else
 			gameObject.renderer.material.mainTexture = MusicOFF;
 	}
 	
 	public virtual void ChangeFxTex(bool b){
-		const bool checkBool = true;
-		if(b == checkBool)
+		if(b == true)
 			gameObject.renderer.material.mainTexture = FxON;
 		else
 			gameObject.renderer.material.mainTexture = FxOFF;

@@ -33,8 +33,7 @@ public class GUI_PAUSEpage : MonoBehaviour
 	}
 	
 	public virtual void Update () {
-		const bool iAmActiveVar = true;
-		if (Input.GetKeyUp(KeyCode.Escape) && iAmActive == iAmActiveVar){
+		if (Input.GetKeyUp(KeyCode.Escape) && iAmActive == true){
 			StartCoroutine(ClosePauseWindow());
 		}
 	}

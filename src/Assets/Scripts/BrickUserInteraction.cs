@@ -248,14 +248,14 @@ using Holoville.HOTween;
 				}
 			}
 			
-			Vector3 contactPoint = collision.contacts[0].normal;
+			Vector3 contactNormal = collision.contacts[0].normal;
 
 			if ( 	this.gameObject.name == "Brick_Slippery" 
 					 && collision.gameObject.name != "Brick_Base"
 					 && collision.gameObject.name != "Base_Panel"
 				) 
 			{				
-				if (contactPoint.y < 0) {
+				if (contactNormal.y < 0) {
 					int[] decisionX = new int[] {-3, 3}; 
 					int randomIndexX = Random.Range(0, decisionX.Length);			
 					int translationX = decisionX[randomIndexX]; 

@@ -165,7 +165,7 @@ public class MainController : MonoBehaviour{
 		// Deattiva voci del menu
 		((GUI_WINpage)winScreen.GetComponent(typeof(GUI_WINpage))).GetUniqueID();
 
-		if(PlayerPrefs.GetInt("Bootzilla-helpLeft") == 0 || PlayerPrefs.GetInt ("Bootzilla-helpLeft") == 0 || PlayerPrefs.GetInt("Bootzilla-helpLeft") > maxNumberOfHelps){
+		if(PlayerPrefs.GetInt("Bootzilla-helpLeft") == 0 || PlayerPrefs.GetInt("Bootzilla-helpLeft") > maxNumberOfHelps){
 			Debug.Log("helpLeft: " + PlayerPrefs.GetInt("Bootzilla-helpLeft"));
 			PlayerPrefs.SetInt("Bootzilla-helpLeft", maxNumberOfHelps + 1);
 			PlayerPrefs.Save();

@@ -5,7 +5,7 @@ using Xunit;
 
 public class BrickCollectionTests
 {
-	// E3: a layout saved to XML loads back the same from the file, a TextAsset and the text
+	// a layout saved to XML loads back the same from the file, a TextAsset and the text
 	[Fact]
 	public void SavedLayoutLoadsBackTheSame()
 	{

@@ -4,7 +4,7 @@ using static Player;
 
 public class EffectsTests
 {
-	// E1: a GUI button spawns its effect, which DeadTime removes; StopCAM stops and restarts the camera animation; VisibleBG hides and shows the background
+	// a GUI button spawns its effect, which DeadTime removes; StopCAM stops and restarts the camera animation; VisibleBG hides and shows the background
 	[Fact]
 	public void SampleScene()
 	{
@@ -18,7 +18,7 @@ public class EffectsTests
 		Assert.NotNull(Shown(o[13], "Background"));
 	}
 
-	// E2: the scrolling and sprite-sheet textures move; the welcome sound plays unmuted with the effects on;
+	// the scrolling and sprite-sheet textures move; the welcome sound plays unmuted with the effects on;
 	// the click sound of each brick kind, and the falling sound once within its threshold
 	[Fact]
 	public void Effects()

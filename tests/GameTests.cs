@@ -13,7 +13,7 @@ public class GameTests
 		return output.Split('\n').Count(l => l.StartsWith(name + " "));
 	}
 
-	// G1: the chosen level's layout and materials are loaded, the welcome screen shows and plays; its button starts play
+	// the chosen level's layout and materials are loaded, the welcome screen shows and plays; its button starts play
 	[Fact]
 	public void StartLevel()
 	{
@@ -29,7 +29,7 @@ public class GameTests
 		Assert.Contains("audio=Level1_BGSound playing", Shown(o[7], "Audio_BG"));
 	}
 
-	// G2: a normal brick breaks into pieces (a second tap while it breaks does nothing) and an explode brick pushes its neighbours,
+	// a normal brick breaks into pieces (a second tap while it breaks does nothing) and an explode brick pushes its neighbours,
 	// each for 100; fixed, eternal, base and DJ bricks do not break; the score and bricks-left texts follow; a brick on the death plane is destroyed
 	[Fact]
 	public void BreakBricks()
@@ -51,7 +51,7 @@ public class GameTests
 		Assert.Contains("text=\"0\"", Shown(o[20], "BricksLeft"));
 	}
 
-	// G2, G8: twin bricks go together, or in the push flavour are both pushed; a slippery brick pushes sideways a brick landing on it;
+	// twin bricks go together, or in the push flavour are both pushed; a slippery brick pushes sideways a brick landing on it;
 	// both kinds keep their kind in a saved layout
 	[Fact]
 	public void TwinAndSlipperyBricks()
@@ -72,7 +72,7 @@ public class GameTests
 		Assert.DoesNotContain("pos=(0, 5, 0)", Shown(o[12], "Brick_Twin2"));
 	}
 
-	// G3: with no breakable brick left and the DJ on the console the win sequence plays and the win page shows the scores;
+	// with no breakable brick left and the DJ on the console the win sequence plays and the win page shows the scores;
 	// the first pass stores the score, unlocks the next level and counts one played game
 	[Fact]
 	public void Win()
@@ -91,7 +91,7 @@ public class GameTests
 		Assert.Contains("Bootzilla-playedGame = 1", o[15].Split('\n'));
 	}
 
-	// G3: a replay stores its score and shows the new-record icon only when the score is better
+	// a replay stores its score and shows the new-record icon only when the score is better
 	[Fact]
 	public void NewRecordOnlyWhenBetter()
 	{
@@ -105,7 +105,7 @@ public class GameTests
 		Assert.Contains("Bootzilla-Score-Level0 = 300", o[34]);
 	}
 
-	// G4, G5: the DJ lost on the death plane or beside the console shows the lose page, whose Again replays without the welcome
+	// the DJ lost on the death plane or beside the console shows the lose page, whose Again replays without the welcome
 	// screen; the third loss with helps left shows the try-again-special page with the helps left
 	[Fact]
 	public void Lose()
@@ -121,7 +121,7 @@ public class GameTests
 		Assert.Contains("text=\"5 helps left!\"", Shown(o[17], "HelpsLeft"));
 	}
 
-	// G5: Again special brings the asteroids, blows the bricks away and wins, marks the level passed and spends a help
+	// Again special brings the asteroids, blows the bricks away and wins, marks the level passed and spends a help
 	[Fact]
 	public void AgainSpecial()
 	{
@@ -136,7 +136,7 @@ public class GameTests
 		Assert.Contains("Bootzilla-helpLeft = 5", o[20]);
 	}
 
-	// G5: Esc or Main on the lose page goes to the Home scene
+	// Esc or Main on the lose page goes to the Home scene
 	[Fact]
 	public void LoseToHome()
 	{
@@ -145,7 +145,7 @@ public class GameTests
 		Assert.NotNull(Shown(o[18], "B_Start"));
 	}
 
-	// G6: Continue shows the final screen and stores a download code once; Again replays, Next starts the next level,
+	// Continue shows the final screen and stores a download code once; Again replays, Next starts the next level,
 	// whose win page has no Next; Menu and Esc go Home
 	[Fact]
 	public void WinPage()
@@ -167,7 +167,7 @@ public class GameTests
 		Assert.NotNull(Shown(o[55], "B_Start"));
 	}
 
-	// G7: Esc or Btn_Pause pauses, Esc or Back resumes; Help and Options slide their pages in, HelpDrag flips the help pages;
+	// Esc or Btn_Pause pauses, Esc or Back resumes; Help and Options slide their pages in, HelpDrag flips the help pages;
 	// Restart reloads the level and Menu goes Home
 	[Fact]
 	public void Pause()
@@ -189,7 +189,7 @@ public class GameTests
 		Assert.NotNull(Shown(o[31], "B_Start"));
 	}
 
-	// G8: the editor adds bricks (the DJ once), moves them on the grid, rotates, resizes, clones and deletes them (both twins),
+	// the editor adds bricks (the DJ once), moves them on the grid, rotates, resizes, clones and deletes them (both twins),
 	// saves and reloads the layout through the Save/Load window, which Esc closes, and G plays it and saves autosave.xml
 	[Fact]
 	public void LevelEditor()
@@ -212,7 +212,7 @@ public class GameTests
 		Assert.Contains("gameState: play", o[32]);
 	}
 
-	// G9: M toggles the music, O logs a new download code, W forces the win page, Q quits and ends the game
+	// M toggles the music, O logs a new download code, W forces the win page, Q quits and ends the game
 	[Fact]
 	public void OtherKeys()
 	{

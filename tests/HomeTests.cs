@@ -3,7 +3,7 @@ using static Player;
 
 public class HomeTests
 {
-	// H1: B_Start slides in the choose-level page with the total score; a locked level does nothing, Back closes the page,
+	// B_Start slides in the choose-level page with the total score; a locked level does nothing, Back closes the page,
 	// an unlocked level starts the Game scene on that level
 	[Fact]
 	public void ChooseLevel()
@@ -21,7 +21,7 @@ public class HomeTests
 		Assert.Contains("material=Level2_materialDJ", Shown(o[4], "Brick_DJ"));
 	}
 
-	// H2: B_Help and B_Info slide their pages in; their B_Back slides them out and clears the flags, so Esc quits again
+	// B_Help and B_Info slide their pages in; their B_Back slides them out and clears the flags, so Esc quits again
 	[Fact]
 	public void HelpAndInfoPages()
 	{
@@ -34,7 +34,7 @@ public class HomeTests
 		Assert.Contains("Application.Quit", o[13]);
 	}
 
-	// H3: the mute buttons toggle music and effects, change their texture, are saved, and are applied at the start of both scenes;
+	// the mute buttons toggle music and effects, change their texture, are saved, and are applied at the start of both scenes;
 	// B_Back closes the page, and Esc in the game
 	[Fact]
 	public void Options()
@@ -60,7 +60,7 @@ public class HomeTests
 		Assert.Contains("Bootzilla-music = false", o[13]);
 	}
 
-	// H4: the info page's logo and link open their web pages
+	// the info page's logo and link open their web pages
 	[Fact]
 	public void InfoLinks()
 	{
@@ -69,7 +69,7 @@ public class HomeTests
 		Assert.Contains("OpenURL http://www.band.example/", o[4]);
 	}
 
-	// H5: Esc with a page open does not quit; with no page open it quits and ends the game
+	// Esc with a page open does not quit; with no page open it quits and ends the game
 	[Fact]
 	public void EscapeQuitsOnlyWithNoPageOpen()
 	{
